@@ -32,6 +32,7 @@ public class GameLogic : MonoBehaviour {
     public static bool AD = false;
 
     private float timekeeping=0;
+    private float awardSecond = 0f;
     private static bool doingMsg_show = false;
     private static float doingMsg_time=0.0f;
 
@@ -1008,6 +1009,7 @@ public class GameLogic : MonoBehaviour {
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetString("DearPlayer", String.Empty);
+        GameData.Load();
         UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("menu");
     }
 
@@ -1047,6 +1049,14 @@ public class GameLogic : MonoBehaviour {
 
     void Awarding()
     {
+        if (GameData.Player.AwardLeftTime <= 0 || (awardSecond += GameDefine.perWorldTime) < 1f)
+            return;
+        awardSecond = 0f;
+        if (--GameData.Player.AwardLeftTime == 0)
+        {
+            Award.parent.gameObject.GetComponent<Animator>().SetBool("canget", true);
+            RefreshAwardUI();
+        }
     }
 
     //viewAd

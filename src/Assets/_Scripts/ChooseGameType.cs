@@ -159,6 +159,7 @@ public class ChooseGameType : MonoBehaviour
 		{
 			TraitPoints = new int[]{ GameData.Player.cur_GameTraitPoints [0]
 				, GameData.Player.cur_GameTraitPoints [1], GameData.Player.cur_GameTraitPoints [2] };
+			TraitPoint_left = GameData.Player.TraitPoint - TraitPoints [0] - TraitPoints [1] - TraitPoints [2];
 			UpdateTraitPoint ();
 			UI_window.FindChild ("traitPoints").gameObject.SetActive (true);
 		}

@@ -28,6 +28,7 @@ public class Menu : MonoBehaviour {
 			int language = PlayerPrefs.GetInt("Language");
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("DearPlayer", string.Empty);
+			GameData.Load();
 			
 			LanguageBase.SetLanguage(language);
 			OpenNewGameUI();
