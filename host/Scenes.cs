@@ -160,9 +160,9 @@ public static class Scenes
 		upgrade.UI_upgradeBackType = Hidden("Canvas/upgradeBackType");
 		upgrade.systemMsg = sysmsg;
 		upgrade.money = exp;
-		Template("Canvas/upgradeBackType/window/scroll_back/grid/back/Button");
+		Add<OptionData>("Canvas/upgradeBackType/window/scroll_back/grid/back/Button");
 		Template("Canvas/upgradeBackType/window/scroll_back/grid/back");
-		Template("Canvas/upgradeBackType/window/scroll_type/grid/type/Button");
+		Add<OptionData>("Canvas/upgradeBackType/window/scroll_type/grid/type/Button");
 		Template("Canvas/upgradeBackType/window/scroll_type/grid/type");
 		Hidden("Canvas/upgradeBackType/btn_back");
 

@@ -10,11 +10,11 @@ public static class GameDefine
 	// 作息：周期开始，工作转睡觉，睡觉转工作
 	public static int[] workingTime = new int[] { 30, 8, 2 };
 
-	// 开发进度：设计、开发、美术完成点，基础开发速度
-	public static float progress_1 = 100f;
-	public static float progress_2 = 200f;
-	public static float progress_finish = 300f;
-	public static float devTime = 5f;
+	// 开发进度：设计、开发、美术完成点(加速一次跳过一个阶段)，基础开发速度
+	public static float progress_1 = 600f;
+	public static float progress_2 = 1200f;
+	public static float progress_finish = 1800f;
+	public static float devTime = 30f;
 	public static string design_jindu = "UI/jindu_design";
 	public static string dev_jindu = "UI/jindu_dev";
 

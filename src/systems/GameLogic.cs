@@ -489,7 +489,7 @@ public class GameLogic : MonoBehaviour {
             }
 
 			//全部收入已经产生
-			if (intTimeLong >= gameEarningInc.Length)
+			if (intTimeLong > gameEarningInc.Length)
 			{
                 GameData.Player.cur_SellingGame.RemoveAt(i);
                 GameData.SetMainPlayer(GameData.GetGameMainPlayer(sellingGame));
