@@ -171,7 +171,7 @@ public static class Scenes
 		skill.systemMsg = sysmsg;
 		skill.money = exp;
 		string[] tabs = new string[] { "design", "program", "art", "other" };
-		int[] firstSkill = new int[] { 0, 10, 20, 26, 26 };
+		int[] firstSkill = new int[] { 0, 10, 20, GameDefine.deviceSkillIndex, GameConfig.PlayerSkill.Name.Length };
 		for (int tab = 0; tab < tabs.Length; tab++)
 		{
 			for (int id = firstSkill[tab]; id < firstSkill[tab + 1]; id++)

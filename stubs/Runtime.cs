@@ -31,17 +31,18 @@ namespace UnityEngine
 			UnityEngine.SceneManagement.SceneManager.Scenes[sceneName]();
 		}
 
-		// One frame: Start for scripts not started yet, Update, the Invokes that are due,
+		// One frame: Start for scripts not started yet (also those activated by a Start), Update, the Invokes that are due,
 		// then the end of the frame. Returns the scene loaded at its end, or null.
 		public static string Frame()
 		{
 			Time.deltaTime = Step;
 			Time.time += Step;
-			foreach (MonoBehaviour script in Scripts().Where(s => !s.started))
-			{
-				script.started = true;
-				Call(script, "Start");
-			}
+			for (List<MonoBehaviour> fresh; (fresh = Scripts().Where(s => !s.started).ToList()).Count > 0;)
+				foreach (MonoBehaviour script in fresh)
+				{
+					script.started = true;
+					Call(script, "Start");
+				}
 			foreach (MonoBehaviour script in Scripts().Where(s => s.started))
 				Call(script, "Update");
 			foreach (var invoke in invokes.Where(i => i.due <= Time.time + Step / 2).ToList())

@@ -74,8 +74,8 @@ public class Jobs : Base
 			Assert.Equal(names[i], T("Canvas/LanguageUI/window/scroll/grid/lan(Clone)[" + i + "]/name"));
 		Run("LanguageBase.SetLanguage1 Canvas/LanguageUI/window/scroll/grid/lan(Clone)[2]", "Menu.CloseLanguageUI");
 		Assert.DoesNotContain(Runtime.Objects(), o => o.name == "lan(Clone)");
-		Run("Menu.ReloadScene", "wait 0.1");
-		Assert.Equal(LanguageBase.Languages[2][332], T("Canvas/menu1/btn_start/Text"));
+		Run("Menu.ReloadScene");
+		Saw("Canvas/menu1/btn_start/Text = " + LanguageBase.Languages[2][332]);
 	}
 
 	[Fact]
@@ -352,6 +352,13 @@ public class Jobs : Base
 		Run("UpgradeSkill.OpenWindow 1", "UpgradeSkill.Upgrade", "wait 3");
 		Saw(S(509));
 		Assert.Equal(1, GameData.Player.Skill[10]);
+		GameData.Player.Exp = GameConfig.PlayerSkill.Cost[GameDefine.deviceSkillIndex];
+		Run("UpgradeSkill.OpenWindow 3", "UpgradeSkill.SelectSkill Canvas/upgradeSkill/window/other/skill");
+		Assert.Equal((S(105), S(116)), (T("Canvas/upgradeSkill/window/other/skill/skillname"), T("Canvas/upgradeSkill/window/desc")));
+		Run("UpgradeSkill.Upgrade", "wait 3", "ChooseGameType.OpenWindow 0");
+		Saw(S(508));
+		Assert.Equal((int)DeviceLevel.get, GameData.Player.DeviceLevel[GameDefine.iosDeviceIndex]);
+		Assert.Equal(S(316) + " / " + S(317), T(Choice + "txt_platform/platform"));
 	}
 
 	[Fact]
@@ -366,6 +373,7 @@ public class Jobs : Base
 		Assert.Equal(1, GameData.Player.AchieveFinish[5]);
 		Saw(string.Format(S(473), S(GameConfig.Achievement.Name[5])));
 		Assert.Equal(Enumerable.Range(0, 25).Where(i => GameData.Player.AchieveFinish[i] == 1).Sum(i => GameConfig.Achievement.Reward[i]), GameData.Player.MainPlayer);
+		Assert.Equal(GameData.Player.MainPlayer.ToString(), T("Canvas/goal/img_goal/num"));
 		int next = GameConfig.Achievement.UIshow.First(i => GameData.Player.AchieveFinish[i] == 0);
 		Assert.Equal(GameData.GetAchieveDescAndCur(next), T("Canvas/btn_achieve/achieve"));
 	}

@@ -158,6 +158,31 @@ public class Rules : Base
 	}
 
 	[Fact]
+	public void OwnedDevicesSpeedUpDevelopmentRaiseScoresSkipTheBillAndShowInTheScene()
+	{
+		Enter();
+		GameData.World.curHotGameBack = GameData.World.curHotGameType = GameData.World.yearHotGameType = -1;
+		float dev = GameData.GetDevSpeed(0), design = GameData.GetDevSpeed(1);
+		GameData.ComputeGameScore(1, -1);
+		GameData.ComputeGameScore(3, -1);
+		int[] scores = (int[])P.cur_Game_Scores.Clone();
+		foreach (int device in new[] { 1, 2, 3, 4, 5, 6, 7, GameDefine.homeIndex })
+			P.Skill[GameDefine.deviceSkillIndex + device] = 1;
+		Assert.Equal(dev * 1.4f, GameData.GetDevSpeed(0), 3);
+		Assert.Equal(design, GameData.GetDevSpeed(1));
+		GameData.ComputeGameScore(1, -1);
+		GameData.ComputeGameScore(3, -1);
+		for (int i = 0; i < 3; i++)
+			Assert.InRange(P.cur_Game_Scores[i], scores[i] * 1.5 - 1, scores[i] * 1.5 + 1.5);
+		int money = P.Money;
+		GameData.World.Time = new[] { 1, 1, 2, 10, 10 };
+		Run("wait 0.4");
+		Assert.Equal(money, P.Money);
+		Run("GameLogic.ButtonClick_EnterMenu", "wait 1.2", "Menu.ButtonClick_EnterGame", "wait 1");
+		Assert.Equal(new[] { false, true, true, true, true }, new[] { "PC_2", "zhiwu", "youxiji", "jita", "shouban" }.Select(d => Active("Scene/" + d)));
+	}
+
+	[Fact]
 	public void GradeWindowShowsTheGradesOfFinishDevAndAppStoreNeedsTheIMac()
 	{
 		Enter();
@@ -173,11 +198,11 @@ public class Rules : Base
 		Assert.Equal(S(472), T(grades + "0/grade"));
 		Run("ShowGrade.CloseWindow");
 		P.cur_Game_Scores = new[] { 1000, 1000, 1000 };
-		P.DeviceLevel[GameDefine.iosDeviceIndex] = (int)DeviceLevel.get;
+		P.Skill[GameDefine.deviceSkillIndex + GameDefine.iosDeviceIndex] = 1;
 		Run("ShowGrade.OpenWindow");
 		Assert.Equal(new[] { "S", "S", "S", "S" }, Enumerable.Range(0, 4).Select(i => T(grades + i + "/grade")));
 		Assert.True(Enumerable.Range(0, 4).All(i => Active(grades + i + "/recommend")));
-		P.DeviceLevel[GameDefine.iosDeviceIndex] = 0;
+		P.Skill[GameDefine.deviceSkillIndex + GameDefine.iosDeviceIndex] = 0;
 		Run("ShowGrade.CloseWindow", "ShowGrade.OpenWindow");
 		Assert.Equal((S(472), "S"), (T(grades + "0/grade"), T("Canvas/showGrade/window/averageGrade/grade")));
 		Assert.False(Active(grades + "0/recommend"));
@@ -188,7 +213,7 @@ public class Rules : Base
 	{
 		Enter();
 		Publish();
-		P.DeviceLevel[GameDefine.homeIndex] = (int)DeviceLevel.get;
+		P.Skill[GameDefine.deviceSkillIndex + GameDefine.homeIndex] = 1;
 		int[] players = Enumerable.Range(0, GameDefine.sellDays).Select(d => GameData.GamePlayerIncrease0(1)[d] + GameData.GamePlayerIncrease1(1)[d] + GameData.GamePlayerIncrease2(1)[d]).ToArray();
 		int sales = 0, sold = 0, money = P.Money, supporters = P.MainPlayer;
 		for (int tick = 0; tick < (GameDefine.sellDays + 2) * GameDefine.oneDayTime && P.cur_SellingGame.Count > 1; tick++)

@@ -156,37 +156,43 @@ public static class GameConfig
 		};
 	}
 
-	// 技能：0-4趣味，5-9创意，10-13开发速度，14-16额外分数几率，17-19额外分数大小，20-25画面
+	// 技能：0-4趣味，5-9创意，10-13开发速度，14-16额外分数几率，17-19额外分数大小，20-25画面；26-36设备(其他能力)
 	public static class PlayerSkill
 	{
 		public static int[] Name = new int[]
 		{
 			78, 79, 80, 81, 82, 83, 84, 85, 86, 87, 88, 89, 90,
-			91, 92, 93, 94, 95, 96, 97, 98, 99, 100, 101, 102, 103
+			91, 92, 93, 94, 95, 96, 97, 98, 99, 100, 101, 102, 103,
+			105, 106, 107, 108, 109, 110, 111, 112, 113, 114, 115
 		};
 		public static int[] Desc = new int[]
 		{
 			510, 511, 512, 513, 514, 515, 516, 517, 518, 519, 520, 521, 522,
-			523, 524, 525, 526, 527, 528, 529, 530, 531, 532, 533, 534, 535
+			523, 524, 525, 526, 527, 528, 529, 530, 531, 532, 533, 534, 535,
+			116, 117, 118, 119, 120, 121, 122, 123, 124, 125, 126
 		};
 		// 学习需要的经验
 		public static int[] Cost = new int[]
 		{
 			100, 300, 800, 2000, 5000, 100, 300, 800, 2000, 5000, 150, 500, 1500,
-			4000, 300, 1200, 4000, 300, 1200, 4000, 100, 300, 800, 2000, 5000, 10000
+			4000, 300, 1200, 4000, 300, 1200, 4000, 100, 300, 800, 2000, 5000, 10000,
+			500, 800, 1000, 1200, 1500, 2000, 2500, 3000, 4000, 6000, 8000
 		};
 		// 效果(百分比)
 		public static float[] Effect = new float[]
 		{
 			0.3f, 0.6f, 0.9f, 1.35f, 1.8f, 0.3f, 0.6f, 0.9f, 1.35f, 1.8f, 0.25f, 0.3f, 0.45f,
-			0.6f, 0.3f, 0.6f, 1.05f, 0.3f, 0.6f, 1.05f, 0.3f, 0.6f, 0.9f, 1.35f, 1.8f, 2.5f
+			0.6f, 0.3f, 0.6f, 1.05f, 0.3f, 0.6f, 1.05f, 0.3f, 0.6f, 0.9f, 1.35f, 1.8f, 2.5f,
+			1f, 0.15f, 0.15f, 0.1f, 0f, 0.5f, 0.5f, 0.5f, 0f, 0f, 0f
 		};
 		public static string[] IconPath = new string[]
 		{
 			"Skill/skill_0", "Skill/skill_1", "Skill/skill_2", "Skill/skill_3", "Skill/skill_4", "Skill/skill_5", "Skill/skill_6",
 			"Skill/skill_7", "Skill/skill_8", "Skill/skill_9", "Skill/skill_10", "Skill/skill_11", "Skill/skill_12", "Skill/skill_13",
 			"Skill/skill_14", "Skill/skill_15", "Skill/skill_16", "Skill/skill_17", "Skill/skill_18", "Skill/skill_19", "Skill/skill_20",
-			"Skill/skill_21", "Skill/skill_22", "Skill/skill_23", "Skill/skill_24", "Skill/skill_25"
+			"Skill/skill_21", "Skill/skill_22", "Skill/skill_23", "Skill/skill_24", "Skill/skill_25", "Skill/skill_26",
+			"Skill/skill_27", "Skill/skill_28", "Skill/skill_29", "Skill/skill_30", "Skill/skill_31", "Skill/skill_32", "Skill/skill_33",
+			"Skill/skill_34", "Skill/skill_35", "Skill/skill_36"
 		};
 		// 已学会的图标
 		public static string[] IconPath1 = new string[]
@@ -194,7 +200,9 @@ public static class GameConfig
 			"Skill/skill_0_1", "Skill/skill_1_1", "Skill/skill_2_1", "Skill/skill_3_1", "Skill/skill_4_1", "Skill/skill_5_1", "Skill/skill_6_1",
 			"Skill/skill_7_1", "Skill/skill_8_1", "Skill/skill_9_1", "Skill/skill_10_1", "Skill/skill_11_1", "Skill/skill_12_1", "Skill/skill_13_1",
 			"Skill/skill_14_1", "Skill/skill_15_1", "Skill/skill_16_1", "Skill/skill_17_1", "Skill/skill_18_1", "Skill/skill_19_1", "Skill/skill_20_1",
-			"Skill/skill_21_1", "Skill/skill_22_1", "Skill/skill_23_1", "Skill/skill_24_1", "Skill/skill_25_1"
+			"Skill/skill_21_1", "Skill/skill_22_1", "Skill/skill_23_1", "Skill/skill_24_1", "Skill/skill_25_1", "Skill/skill_26_1",
+			"Skill/skill_27_1", "Skill/skill_28_1", "Skill/skill_29_1", "Skill/skill_30_1", "Skill/skill_31_1", "Skill/skill_32_1", "Skill/skill_33_1",
+			"Skill/skill_34_1", "Skill/skill_35_1", "Skill/skill_36_1"
 		};
 	}
 

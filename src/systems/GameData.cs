@@ -19,8 +19,9 @@ public static class GameData
 		public int IsWorking;
 		public int WorkingTime = GameDefine.workingTime[0];
 		public int TraitPoint = GameDefine.startTraitPoint;
-		public int[] DeviceLevel = new int[11];
 		public int[] Skill = new int[GameConfig.PlayerSkill.Name.Length];
+		// 设备：学会了其他能力中的设备即拥有它
+		public int[] DeviceLevel { get { return Skill.Skip(GameDefine.deviceSkillIndex).Select(s => (int)(s == 1 ? global::DeviceLevel.get : global::DeviceLevel.none)).ToArray(); } }
 		public int[] GameBackLevel = StartLevels(GameConfig.GameBack.Name.Length, GameDefine.startBackNum);
 		public int[] GameTypeLevel = StartLevels(GameConfig.GameType.Name.Length, GameDefine.startTypeNum);
 		public int[] AchieveFinish = new int[GameConfig.Achievement.Name.Length];
@@ -225,12 +226,20 @@ public static class GameData
 		return Player.DeviceLevel[index] == (int)DeviceLevel.get;
 	}
 
+	// 拥有的设备的效果，没有时为0
+	static float DeviceEffect(int index)
+	{
+		return HasDevice(index) ? GameConfig.PlayerSkill.Effect[GameDefine.deviceSkillIndex + index] : 0f;
+	}
+
 	// 开发速度：0 开发，1 设计和美术
 	public static float GetDevSpeed(int devType)
 	{
 		float speed = GameDefine.devTime / GameConfig.GameDevType.Time[Player.cur_GameDevType];
 		if (Player.Role == (devType == 0 ? 1 : 2))
 			speed *= 1f + GameDefine.roleEffect;
+		if (devType == 0)
+			speed *= 1f + DeviceEffect(1) + DeviceEffect(2) + DeviceEffect(3);
 		return speed;
 	}
 
@@ -264,7 +273,7 @@ public static class GameData
 			if (Player.Role == 0)
 				level += GameDefine.roleEffect;
 			for (int i = 0; i < 2; i++)
-				scores[i] = (int)(GameDefine.scoreBase * level * (1f + 0.1f * points[i]) * (1f + GetSkillEffect(i)));
+				scores[i] = (int)(GameDefine.scoreBase * level * (1f + 0.1f * points[i]) * (1f + GetSkillEffect(i)) * (1f + DeviceEffect(5 + i)));
 		}
 		else if (stage == 2)
 		{
@@ -275,7 +284,7 @@ public static class GameData
 		else
 		{
 			float factor = art < 0 ? 1f + GetSkillEffect(3) : GameConfig.Art.Effect[art];
-			scores[2] = (int)(GameDefine.scoreBase * factor * (1f + 0.1f * points[2]));
+			scores[2] = (int)(GameDefine.scoreBase * factor * (1f + 0.1f * points[2]) * (1f + DeviceEffect(7)));
 		}
 	}
 
@@ -491,6 +500,7 @@ public static class GameData
 			Player.AchieveFinish[i] = 1;
 			int reward = GameConfig.Achievement.Reward[i];
 			SetMainPlayer(reward);
+			GameLogic.PlayGetAni("player");
 			string tip = string.Format(LanguageBase.GetString(473), LanguageBase.GetString(GameConfig.Achievement.Name[i]));
 			GameObject.Find("Canvas").transform.FindChild("newsTip").GetComponent<NewsTip>().Msg(tip, 2, reward);
 		}

@@ -82,6 +82,8 @@ public static class GameDefine
 
 	public static float window_delay = 0.5f;
 
+	// 设备：第一个设备在技能中的序号，iMac，不用睡觉，买房
+	public static int deviceSkillIndex = 26;
 	public static int iosDeviceIndex = 0;
 	public static int awakeDeviceIndex = 8;
 	public static int homeIndex = 9;
