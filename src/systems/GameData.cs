@@ -20,8 +20,8 @@ public static class GameData
 		public int WorkingTime = GameDefine.workingTime[0];
 		public int TraitPoint = GameDefine.startTraitPoint;
 		public int[] Skill = new int[GameConfig.PlayerSkill.Name.Length];
-		// 设备：学会了其他能力中的设备即拥有它
-		public int[] DeviceLevel { get { return Skill.Skip(GameDefine.deviceSkillIndex).Select(s => (int)(s == 1 ? global::DeviceLevel.get : global::DeviceLevel.none)).ToArray(); } }
+		// 设备：学会了其他能力中的设备(1)即拥有它(DeviceLevel.get)
+		public int[] DeviceLevel { get { return Skill.Skip(GameDefine.deviceSkillIndex).ToArray(); } }
 		public int[] GameBackLevel = StartLevels(GameConfig.GameBack.Name.Length, GameDefine.startBackNum);
 		public int[] GameTypeLevel = StartLevels(GameConfig.GameType.Name.Length, GameDefine.startTypeNum);
 		public int[] AchieveFinish = new int[GameConfig.Achievement.Name.Length];
