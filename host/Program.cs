@@ -51,8 +51,8 @@ public static class Host
 		{
 			if (words[0] == "show")
 			{
-				string under = words.Count > 1 ? Path(Resolve(words[1]).gameObject) : string.Empty;
-				foreach (KeyValuePair<string, string> text in Texts().Where(t => t.Key.StartsWith(under)))
+				string under = words.Count > 1 ? Path(Resolve(words[1]).gameObject) + "/" : string.Empty;
+				foreach (KeyValuePair<string, string> text in Texts().Where(t => (t.Key + "/").StartsWith(under)))
 					Print(text.Key + " = " + text.Value);
 				return Flush();
 			}

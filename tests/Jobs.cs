@@ -400,6 +400,8 @@ public class Jobs : Base
 		for (int i = 0; i < GameDefine.shareAwardTimes + 1; i++)
 			Run("GameLogic.FinishShare", "GameLogic.GetShareAward", "GameLogic.GetShareAward");
 		Assert.Equal(GameDefine.shareAward * GameDefine.shareAwardTimes, GameData.Player.Exp);
+		Run("ShareAward.OpenWindow_Share", "wait 0.6");
+		Assert.True(Active("Canvas/share/btn_back"));
 	}
 
 	[Fact]

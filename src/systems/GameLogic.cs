@@ -494,7 +494,7 @@ public class GameLogic : MonoBehaviour {
                 GameData.Player.cur_SellingGame.RemoveAt(i);
                 GameData.SetMainPlayer(GameData.GetGameMainPlayer(sellingGame));
                 PlayGetAni("player");
-                if (i < GameData.Player.cur_SellingGame.Count-1)
+                if (i < GameData.Player.cur_SellingGame.Count)
                     i--;
 			}
 
@@ -687,7 +687,7 @@ public class GameLogic : MonoBehaviour {
         }
         if (!flag)
         {
-            for (int m = 0; m < GameData.LeaveAchieveList.Count; m++)
+            for (int m = 0; m < GameData.LeaveAchieveList.Count && !flag; m++)
             {
                 for (int i = 0; i < GameData.LeaveAchieveList[m].Count; i++)
                 {
@@ -881,7 +881,7 @@ public class GameLogic : MonoBehaviour {
 
     void MarketReport()
     {
-        GameData.World.yearHotGameType = (UnityEngine.Random.Range(0, GameConfig.GameType.Name.Length - 1));
+        GameData.World.yearHotGameType = (UnityEngine.Random.Range(0, GameConfig.GameType.Name.Length));
         string news = string.Format(LanguageBase.GetString(465), LanguageBase.GetString(GameConfig.GameType.Name[GameData.World.yearHotGameType]));
         NewsNotice(news);
     }

@@ -24,7 +24,11 @@ public class ShareAward : MonoBehaviour {
 	
 	public void OpenWindow_Share() {
 		UI_share.gameObject.SetActive(true);
-		Invoke("Btn_back",GameDefine.window_delay);
+		Invoke("Btn_back_Share",GameDefine.window_delay);
+	}
+	
+	void Btn_back_Share() {
+		UI_share.FindChild("btn_back").gameObject.SetActive(true);
 	}
 	
 	void Btn_back() {
