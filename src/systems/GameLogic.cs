@@ -71,7 +71,7 @@ public class GameLogic : MonoBehaviour {
 
     void ChangeScene()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("menu");
+        SceneManager.LoadSceneAsync("menu");
     }
 
     void ShowLoading()
@@ -271,7 +271,7 @@ public class GameLogic : MonoBehaviour {
             if (devscore_vip>0)
                 devStr = devStr + vipStr + devscore_vip.ToString() + ")";
             if (artscore_vip > 0)
-                artStr = artStr + vipStr + artscore_vip.ToString() + ")"; ;
+                artStr = artStr + vipStr + artscore_vip.ToString() + ")";
             devResult.OpenWindow(devStr, artStr, 0, 0);
             Slider_progress.value = 0;
 
@@ -411,8 +411,6 @@ public class GameLogic : MonoBehaviour {
         if (GameDefine.maxADPlayer - curADPlayer <= GameDefine.minAddADPlayer)
             addPlayer = GameDefine.maxADPlayer - curADPlayer;
 
-        string vipString = String.Empty;
-
         int[] publishtime = GameData.GamePublishTime(ADgame_id);
         int intTimeLong = GetTimeLong(publishtime);
         int[] gameIncPlayer = GameData.GamePlayerIncrease0(ADgame_id);
@@ -440,7 +438,7 @@ public class GameLogic : MonoBehaviour {
         GameObject ADpic = GameObject.Find("Canvas").transform.FindChild("chooseAD").gameObject;
         ADpic.GetComponent<chooseAD>().CloseWindow();
         
-        string ADShowTip = LanguageBase.GetString(457) + addPlayer.ToString() + vipString;
+        string ADShowTip = LanguageBase.GetString(457) + addPlayer.ToString();
         ShowSystemTip(ADShowTip);
     }
 
@@ -662,13 +660,13 @@ public class GameLogic : MonoBehaviour {
 
     public static void ShowSystemTip(string tip)
     {
-        Transform SystemTip = UnityEngine.Object.Instantiate(GameObject.Find("Canvas").transform.FindChild("systemTip"), GameObject.Find("Canvas").transform) as Transform;
+        Transform SystemTip = UnityEngine.Object.Instantiate(GameObject.Find("Canvas").transform.FindChild("systemTip"), GameObject.Find("Canvas").transform);
         SystemTip.gameObject.GetComponent<SystemTip>().OpenWindow(tip);
     }
 
     public static void ShowSystemTip2(string tip)
     {
-        Transform SystemTip = UnityEngine.Object.Instantiate(GameObject.Find("Canvas").transform.FindChild("systemTip"), GameObject.Find("Canvas").transform) as Transform;
+        Transform SystemTip = UnityEngine.Object.Instantiate(GameObject.Find("Canvas").transform.FindChild("systemTip"), GameObject.Find("Canvas").transform);
         SystemTip.gameObject.GetComponent<SystemTip>().OpenWindow2(tip);
     }
 
@@ -881,7 +879,7 @@ public class GameLogic : MonoBehaviour {
 
     void MarketReport()
     {
-        GameData.World.yearHotGameType = (UnityEngine.Random.Range(0, GameConfig.GameType.Name.Length));
+        GameData.World.yearHotGameType = UnityEngine.Random.Range(0, GameConfig.GameType.Name.Length);
         string news = string.Format(LanguageBase.GetString(465), LanguageBase.GetString(GameConfig.GameType.Name[GameData.World.yearHotGameType]));
         NewsNotice(news);
     }
@@ -1010,7 +1008,7 @@ public class GameLogic : MonoBehaviour {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetString("DearPlayer", String.Empty);
         GameData.Load();
-        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("menu");
+        SceneManager.LoadSceneAsync("menu");
     }
 
     void Timeing(bool start)
@@ -1145,7 +1143,7 @@ public class GameLogic : MonoBehaviour {
     {
         if (doingMsg_show && doingMsg_time >= 7)
         {
-            GameLogic.CloseDoingMsg();
+            CloseDoingMsg();
         }
     }
 
@@ -1211,7 +1209,7 @@ public class GameLogic : MonoBehaviour {
     void UpdateBtn_Pay()
     {
         GameObject canvas = GameObject.Find("Canvas");
-        canvas.transform.FindChild("btn_pay").gameObject.SetActive(false); ;
+        canvas.transform.FindChild("btn_pay").gameObject.SetActive(false);
     }
 
     void UpdateBtn_Share()
@@ -1245,9 +1243,6 @@ public class GameLogic : MonoBehaviour {
         bool flag = false;
         if (ShareAwardLeft())
         {
-            int sharetimes = GetShareTimes();
-            if (sharetimes > GameDefine.shareAwardTimes)
-                sharetimes = GameDefine.shareAwardTimes;
             if ((GetShareTimes() - (GameDefine.shareAwardTimes - GetShareAwardLeft())) > 0)
                 flag = true;
         }

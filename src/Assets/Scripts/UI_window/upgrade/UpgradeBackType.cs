@@ -68,7 +68,7 @@ public class UpgradeBackType : MonoBehaviour {
                 int level = GameData.Player.GameBackLevel[i];     // 获取学习等级 
                 // 克隆前获取数据
 
-                Transform ui_back = (Transform)Instantiate(ui_scroll.FindChild("back"));
+                Transform ui_back = Instantiate(ui_scroll.FindChild("back"));
                 ui_back.SetParent(ui_scroll, false);
 
                 ui_back.gameObject.GetComponent<OptionData>().ID = i;
@@ -86,7 +86,7 @@ public class UpgradeBackType : MonoBehaviour {
                 string desc = string.Empty;
                 if (level < GameConfig.GameBack.Effect.Length - 1)
                 {
-                    desc = (((int)(GameConfig.GameBack.Effect[level + 1] * 100))) + "%" + string.Format(LanguageBase.GetString(501), ((int)(GameConfig.GameBack.Effect[level] * 100)).ToString());
+                    desc = (int)(GameConfig.GameBack.Effect[level + 1] * 100) + "%" + string.Format(LanguageBase.GetString(501), ((int)(GameConfig.GameBack.Effect[level] * 100)).ToString());
                     ui_back.FindChild("money").gameObject.GetComponent<Text>().text = GameConfig.GameBack.Cost[i][level+1].ToString();
 
                     if (GameConfig.GameBack.Cost[i][level + 1] == -1)       // -1表示已经学习到最高级
@@ -117,7 +117,7 @@ public class UpgradeBackType : MonoBehaviour {
                 int level = GameData.Player.GameTypeLevel[i];     // 获取学习等级 
                 // 克隆前获取数据
 
-                Transform ui_type = (Transform)Instantiate(ui_scroll.FindChild("type"));
+                Transform ui_type = Instantiate(ui_scroll.FindChild("type"));
                 ui_type.SetParent(ui_scroll, false);
 
                 ui_type.gameObject.GetComponent<OptionData>().ID = i;
@@ -135,7 +135,7 @@ public class UpgradeBackType : MonoBehaviour {
                 string desc = string.Empty;
                 if (level < GameConfig.GameType.Effect.Length - 1)
                 {
-                    desc = (((int)(GameConfig.GameType.Effect[level + 1] * 100))) + "%" + string.Format(LanguageBase.GetString(501), ((int)(GameConfig.GameType.Effect[level] * 100)).ToString());
+                    desc = (int)(GameConfig.GameType.Effect[level + 1] * 100) + "%" + string.Format(LanguageBase.GetString(501), ((int)(GameConfig.GameType.Effect[level] * 100)).ToString());
                     ui_type.FindChild("money").gameObject.GetComponent<Text>().text = GameConfig.GameType.Cost[i][level + 1].ToString();
                     if (GameConfig.GameType.Cost[i][level + 1] == -1)       // -1表示已经学习到最高级
                     {
