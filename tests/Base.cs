@@ -67,7 +67,7 @@ public abstract class Base : IDisposable
 	}
 
 	// The program closed and started again: PlayerPrefs re-read from the file.
-	protected void Restart()
+	protected void Reopen()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", file + ".other");
 		PlayerPrefs.HasKey("x");

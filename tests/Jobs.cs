@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test per job of JOBS.md, played through the host's scenes.
+// One test per thing a player does, played through the host's scenes.
 public class Jobs : Base
 {
 	const string Choice = "Canvas/chooseGameType/window/img_choice/";
 	const string Grid = "Canvas/chooseGameType/window/choices/scroll_";
 
 	[Fact]
-	public void Job01_NewGame()
+	public void NewGame()
 	{
 		Run("Menu.OpenNewGameUI", "Menu.CreateName Canvas/newgameUI/nameUI/input/Text");
 		Saw(S(500));
@@ -25,7 +25,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job02_Continue()
+	public void Continue()
 	{
 		Enter();
 		Publish();
@@ -33,7 +33,7 @@ public class Jobs : Base
 		Dawn();
 		string player = Json(GameData.Player), world = Json(GameData.World);
 		Run("GameLogic.ButtonClick_EnterMenu", "wait 1.2");
-		Restart();
+		Reopen();
 		Assert.True(Active("Canvas/menu2"));
 		Assert.Equal(player, Json(GameData.Player));
 		Assert.Equal(world, Json(GameData.World));
@@ -49,7 +49,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job03_Restart()
+	public void Restart()
 	{
 		Enter();
 		Run("GameLogic.ButtonClick_EnterMenu", "wait 1.2");
@@ -66,7 +66,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job04_Language()
+	public void Language()
 	{
 		Run("Menu.OpenLanguageUI");
 		string[] names = { "简体中文", "繁體中文", "English", "日本語" };
@@ -79,14 +79,14 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job05_Rate()
+	public void Rate()
 	{
 		Run("Menu.Score");
 		Assert.Contains("open url: itms-apps://", Shown);
 	}
 
 	[Fact]
-	public void Job06_Clock()
+	public void Clock()
 	{
 		Enter();
 		GameData.World.Time = new[] { 1, 12, 4, 10, 9 };
@@ -108,7 +108,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job07_PlanGame()
+	public void PlanGame()
 	{
 		Enter();
 		Run("ChooseGameType.OpenWindow 0");
@@ -141,7 +141,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job08_Develop()
+	public void Develop()
 	{
 		Enter();
 		Run("ChooseGameType.OpenWindow 0", "ChooseGameType.StartMaking", "wait 1");
@@ -167,7 +167,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job09_ChooseArt()
+	public void ChooseArt()
 	{
 		Enter();
 		Run("ChooseGameType.OpenWindow 0", "ChooseGameType.StartMaking");
@@ -187,7 +187,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job10_FinishAndPublish()
+	public void FinishAndPublish()
 	{
 		Enter();
 		Run("ChooseGameType.OpenWindow 0", "type Canvas/chooseGameType/window/createname/input/Text \"Star\"",
@@ -213,7 +213,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job11_Sell()
+	public void Sell()
 	{
 		Enter();
 		Publish();
@@ -236,7 +236,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job12_Promote()
+	public void Promote()
 	{
 		Enter();
 		Publish();
@@ -255,7 +255,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job13_MonthlyBill()
+	public void MonthlyBill()
 	{
 		Enter();
 		GameData.World.Time = new[] { 1, 1, 2, 10, 10 };
@@ -270,7 +270,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job14_MarketAndNews()
+	public void MarketAndNews()
 	{
 		Enter();
 		Assert.Contains(string.Format(S(465), S(GameConfig.GameType.Name[GameData.World.yearHotGameType])), GameData.World.News);
@@ -295,7 +295,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job15_MyGames()
+	public void MyGames()
 	{
 		Enter();
 		Run("GameList.OpenWindow 1");
@@ -316,7 +316,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job16_Study()
+	public void Study()
 	{
 		Enter();
 		GameData.Player.Exp = 150;
@@ -335,7 +335,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job17_Skills()
+	public void Skills()
 	{
 		Enter();
 		GameData.Player.Exp = 500;
@@ -362,7 +362,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job18_Achievements()
+	public void Achievements()
 	{
 		Enter();
 		Assert.Equal(GameData.GetAchieveDescAndCur(5).Replace("\n", "\\n"), T("Canvas/btn_achieve/achieve").Replace("\n", "\\n"));
@@ -379,7 +379,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job19_Win()
+	public void Win()
 	{
 		Enter();
 		Publish();
@@ -391,7 +391,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job20_ShareAward()
+	public void ShareAward()
 	{
 		Enter();
 		Run("ShareAward.OpenWindow", "GameLogic.GetShareAward");
@@ -405,7 +405,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job21_RiverGodAward()
+	public void RiverGodAward()
 	{
 		Enter();
 		Run("GameLogic.GetAward");
@@ -421,7 +421,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job22_NewPlayerTip()
+	public void NewPlayerTip()
 	{
 		Run("Menu.OpenNewGameUI", "type Canvas/newgameUI/nameUI/input/Text \"Moon\"", "Menu.CreateName Canvas/newgameUI/nameUI/input/Text", "Menu.SelectRole 0", "wait 1.2");
 		Assert.True(Active("Canvas/newPlayerTip/content"));
@@ -438,7 +438,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job23_BackToMenu()
+	public void BackToMenu()
 	{
 		Enter();
 		GameData.Player.Money = 4321;
@@ -451,7 +451,7 @@ public class Jobs : Base
 	}
 
 	[Fact]
-	public void Job24_PayAndAd()
+	public void PayAndAd()
 	{
 		Enter();
 		Run("PayUI.OpenWindow", "wait 0.5");

@@ -269,7 +269,7 @@ public class Rules : Base
 		string player = Json(GameData.Player), world = Json(GameData.World);
 		GameData.Save();
 		Run("wait 0.1");
-		Restart();
+		Reopen();
 		Assert.Equal(player, Json(GameData.Player));
 		Assert.Equal(world, Json(GameData.World));
 	}
